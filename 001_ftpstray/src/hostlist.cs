@@ -249,16 +249,16 @@ namespace ftps_tray
 
         private void create_button_Click(object sender, System.EventArgs e)
         {
-            // No check is made for an empty or duplicate host name; the entry is written exactly
-            // as typed.
-            assignedhosts.Items.Add(hostname.Text).SubItems.Add(connectedclient.Text);
+            // No check is made for an empty or duplicate host name; the name is written exactly
+            // as typed, and of a picked client's "address [user]" only the address is kept.
+            assignedhosts.Items.Add(hostname.Text).SubItems.Add(connectedclient.Text.Split(' ')[0]);
             savelist();
         }
 
         private void replacebutton_Click(object sender, System.EventArgs e)
         {
             assignedhosts.SelectedItems[0].Text = hostname.Text;
-            assignedhosts.SelectedItems[0].SubItems[1].Text = connectedclient.Text;
+            assignedhosts.SelectedItems[0].SubItems[1].Text = connectedclient.Text.Split(' ')[0];
             savelist();
         }
 

@@ -60,7 +60,7 @@ namespace ftps_tray
 
 			// defaults if no setup file exist
 			bool autostart = true;
-			bool virtuals  = false;
+			bool virtuals  = true;
 
 			// try to read the config file
 			try
@@ -342,8 +342,11 @@ namespace ftps_tray
 		{
 			ftps_trayicon.Text = "Disabling service...";
 			// The server is hard-killed before Application.Exit; the Closing handler below also
-			// calls hardkill, so it can run twice on exit.
+			// calls hardkill, so it can run twice on exit. Mono's NotifyIcon does not join the
+			// components container, and left to its finalizer it hangs or crashes the exit, so the
+			// icon is disposed here.
 			ftpservice.hardkill();
+			ftps_trayicon.Dispose();
 			Application.Exit();
 		}
 
@@ -385,7 +388,7 @@ namespace ftps_tray
 
         private void menu_edituser_Click(object sender, System.EventArgs e)
         {
-            userlist configer = new userlist();
+            ftps_setup.edituser_start configer = new ftps_setup.edituser_start();
             configer.ShowDialog();
         }
 

@@ -62,11 +62,11 @@ namespace ftps_setup
 			int index = 0;
 			while(index < usrfiles.Length) 
 			{
-				// Strips the directory and the ".usr" extension, so ".\alice.usr" lists as
+				// Strips the directory and the ".usr" extension, so "./alice.usr" lists as
 				// "alice". IndexOf finds the first ".usr", so a name holding that text earlier
 				// would be cut short.
-				existingusers.Items.Add(usrfiles[index].Substring( usrfiles[index].LastIndexOf("\\")+1,
-							usrfiles[index].IndexOf(".usr") - usrfiles[index].LastIndexOf("\\") -1 ) );
+				existingusers.Items.Add(usrfiles[index].Substring( usrfiles[index].LastIndexOf(Path.DirectorySeparatorChar)+1,
+							usrfiles[index].IndexOf(".usr") - usrfiles[index].LastIndexOf(Path.DirectorySeparatorChar) -1 ) );
 				index++;
 			}
 			

@@ -365,6 +365,8 @@ namespace ftps_setup
 			buildpath bp=new buildpath();
 			bp.setpath(home.Text);
 			bp.ShowDialog();
+			// Under Mono the wizard's Hide leaves this page disabled.
+			this.Enabled=true;
 			// A canceled wizard leaves the field unchanged.
 			if (bp.canceled)
 				return;
@@ -381,6 +383,8 @@ namespace ftps_setup
 			buildpath bp=new buildpath("Prefix:", help, false, "");
 			bp.setpath(prefix.Text);
 			bp.ShowDialog();
+			// Under Mono the wizard's Hide leaves this page disabled.
+			this.Enabled=true;
 			if (bp.canceled)
 				return;
 

@@ -283,12 +283,16 @@ namespace ftps_setup
                 template_user.password = template_user.realpassword;
                 edituser_page1 newuser_page1 = new edituser_page1(template_user);
                 newuser_page1.ShowDialog();
+                // Under Mono the picker's Hide leaves this page disabled.
+                this.Enabled = true;
                 return;
             }
             if (removeuser.Checked) {
                 // The "remove" argument selects the removal mode of the picker.
                 useredit_select remove = new useredit_select("remove");
                 remove.ShowDialog();
+                // Under Mono the picker's Hide leaves this page disabled.
+                this.Enabled = true;
 
                 if (remove.canceled == true) {
                     return;

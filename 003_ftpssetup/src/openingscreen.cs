@@ -104,6 +104,9 @@ namespace ftps_setup
                 server_template globals = new server_template();
                 globals.ShowDialog();
             }
+            // Under Mono a dialog that ends by hiding itself leaves this form disabled, and the
+            // picture would take no further clicks.
+            this.Enabled = true;
 
             // This is a separate check, so the bottom-right 50x20 corner exits regardless of the
             // menu regions above.

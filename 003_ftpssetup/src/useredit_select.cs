@@ -30,10 +30,10 @@ namespace ftps_setup {
       // those files.
       string[] userlist = Directory.GetFiles(".", "*.usr");
       foreach(string user in userlist) {
-	// Takes the text between the last backslash and ".usr", e.g. ".\alice.usr" gives "alice";
-	// IndexOf finds the first ".usr", so a name containing it is cut short there.
-	this.userlist.Items.Add(user.Substring(user.LastIndexOf("\\") + 1,
-					       user.IndexOf(".usr") - user.LastIndexOf("\\") - 1));
+	// Takes the text between the last directory separator and ".usr", e.g. "./alice.usr" gives
+	// "alice"; IndexOf finds the first ".usr", so a name containing it is cut short there.
+	this.userlist.Items.Add(user.Substring(user.LastIndexOf(Path.DirectorySeparatorChar) + 1,
+					       user.IndexOf(".usr") - user.LastIndexOf(Path.DirectorySeparatorChar) - 1));
       }
     }
     /// <summary>

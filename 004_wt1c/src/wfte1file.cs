@@ -247,7 +247,7 @@ namespace wt1c
 
 				// プロキシ設定　sss1st.xxt --> cffffffff
 				nf.readBytes( btemp, 0, 32);
-				if (ttemp[0] == 0 && ttemp[1] == 0 && ttemp[2] == 0 && ttemp[2] == 0) {
+				if (ttemp[0] == 0 && ttemp[1] == 0 && ttemp[2] == 0 && ttemp[3] == 0) {
 					// ファイヤーウォール越え（プロキシ）ありの場合、
 					// ホストネームの併記にて入力されている可能性がある為。
 					// 先頭４バイトがＩＰアドレス範囲に無い場合のみ
@@ -681,6 +681,7 @@ namespace wt1c
 				file.WvLanIsWepOn = false;
 			}
 
+			file.WvLanChannel = this.WvLanChannel;
 			file.WvLanWepKeyCodeHex = this.WvLanWepKeyCodeHex;
 			file.WvLanWepKeyCodeAscii = this.WvLanWepKeyCodeAscii;
 
