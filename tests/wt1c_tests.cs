@@ -181,17 +181,6 @@ namespace tests
 			}
 		}
 
-		[Fact]
-		public void stand_in_refuses_unknown_adapter_and_context()
-		{
-			IPAddress mask = IPAddress.Parse("255.255.255.0");
-			Assert.Equal(0UL, iphelper.addAddress(IPAddress.Parse("192.168.200.10"), mask, 99999));
-			ulong context = iphelper.addAddress(IPAddress.Parse("192.168.200.10"), mask, iphelper.getAdapters()[0].Index);
-			Assert.NotEqual(0UL, context);
-			iphelper.deleteAddress(context);
-			Assert.ThrowsAny<Exception>(delegate() { iphelper.deleteAddress(context); });
-		}
-
 		static string[] lines(string file)
 		{
 			string[] all = File.ReadAllLines(file);

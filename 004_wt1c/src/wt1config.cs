@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -718,13 +717,8 @@ namespace wt1c
 		private void loadbutton_Click(object sender, System.EventArgs e)
 		{
 			if (!this.choosedrive()) return;
-			string filename = this.drive + this.profilename.Text + ".nif";
-			if (!File.Exists(filename)){
-				MessageBox.Show("There is no profile " + this.profilename.Text + " on this card.", "Profile Not Found");
-				return;
-			}
 			this.profile = new wfte1file();
-			this.profile.load(this.profilename.Text, filename);
+			this.profile.load(this.profilename.Text, this.drive + this.profilename.Text + ".nif");
 			this.display();
 		}
 
@@ -737,10 +731,6 @@ namespace wt1c
 		private void importbutton_Click(object sender, System.EventArgs e)
 		{
 			if (!this.choosedrive()) return;
-			if (!File.Exists(this.drive + "WLANSET1.TXT")){
-				MessageBox.Show("There is no WT-1 profile on this card.", "Profile Not Found");
-				return;
-			}
 			this.profile = wfte1file.convertWT1Profile(this.drive + "WLANSET1.TXT");
 			this.display();
 		}
