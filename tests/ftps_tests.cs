@@ -209,8 +209,9 @@ namespace tests
 			b.cmd("QUIT");
 			string log = file("alice.log");
 			Assert.Contains("230 User alice logged in.", log);
-			Assert.Contains("NOOP", log);
-			Assert.Contains("221", log);
+			// lines logged before the server read QUIT; "221" may be logged after the client reads it
+			Assert.Contains("200 NOOP command successful.", log);
+			Assert.Contains("QUIT", log);
 			Assert.False(File.Exists("bob.log"));
 		}
 
@@ -290,5 +291,22 @@ namespace tests
 			Assert.Throws<SocketException>(delegate() { new TcpClient("127.0.0.1", 21); });
 		}
 
+		[Fact]
+		public void a_client_that_resets_at_once_leaves_the_server_accepting()
+		{
+			new ftpuser("alice", "pw", "", "", true, false, false);
+			server = ftp_server.spawn();
+			// a reset that comes before the session is set up is what ended the accept loop
+			for (int i = 0; i < 20; i++)
+			{
+				TcpClient reset = new TcpClient("127.0.0.1", 21);
+				reset.LingerState = new LingerOption(true, 0);
+				reset.Close();
+			}
+			client c = new client();
+			Assert.StartsWith("230", c.login("alice", "pw"));
+			Assert.StartsWith("226", c.put("DSC_0001.JPG", "one", true));
+			Assert.Equal("one", file("DSC_0001.JPG"));
+		}
 	}
 }

@@ -139,14 +139,17 @@ namespace tests
 			menu("menu_dropall_Click");
 			Assert.Equal(0, client.GetStream().Read(new byte[64], 0, 64));
 			Assert.True(listening(true));
-			System.Drawing.Icon before = icon().Icon;
+			// cleared first, so only the handler's icon from ftps_tray.iconlist can fill it again
+			ui.run(delegate() { icon().Icon = null; });
 			menu("menu_stop_Click");
 			Assert.False(listening(false));
-			Assert.NotSame(before, icon().Icon);
-			before = icon().Icon;
+			Assert.NotNull(icon().Icon);
+			Assert.Equal("Service Currently Suspended!", icon().Text);
+			ui.run(delegate() { icon().Icon = null; });
 			menu("menu_start_Click");
 			Assert.True(listening(true));
-			Assert.NotSame(before, icon().Icon);
+			Assert.NotNull(icon().Icon);
+			Assert.Equal("Service Running", icon().Text);
 		}
 
 		/// <summary>

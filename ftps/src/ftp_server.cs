@@ -75,8 +75,16 @@ namespace ftps
 				while(true)
 				{
 					TcpClient client=((TcpListener)from).AcceptTcpClient();
-					lock(sessions)
-						sessions.Add(new ftp_session(this,client));
+					try
+					{
+						lock(sessions)
+							sessions.Add(new ftp_session(this,client));
+					}
+					catch(Exception)
+					{
+						// a client already gone (reset) before its session is set up
+						client.Close();
+					}
 				}
 			}
 			catch(Exception)
