@@ -153,8 +153,8 @@ namespace tests
 		}
 
 		/// <summary>
-		/// T9, T5: Status lists the clients and follows a new one; Edit Hosts saves a picked
-		/// client's address alone, on Create and on Replace.
+		/// T9, T5: Status lists the clients and follows a new one; Edit Hosts lists hosts.cfg and
+		/// saves a picked client's address alone, on Create and on Replace.
 		/// </summary>
 		[Fact]
 		public void status_and_hosts()
@@ -176,19 +176,23 @@ namespace tests
 				Assert.Equal(2, clients.Items.Count);
 				status.Close();
 
+				// a line without '=' is passed over, the entries after it kept
+				File.WriteAllText("hosts.cfg", "note\ncam0=10.0.0.1\n");
 				ui.call(tray, "edithosts_menuitem_Click", null, EventArgs.Empty);
 				hostlist hosts = open<hostlist>();
+				Assert.Empty(ui.boxes);
+				Assert.Equal(2, ui.get<ListView>(hosts, "assignedhosts").Columns.Count);
 				ui.get<TextBox>(hosts, "hostname").Text = "cam1";
 				ui.get<ComboBox>(hosts, "connectedclient").SelectedIndex = 0;
 				ui.click(hosts, "create_button");
-				Assert.Equal("cam1=127.0.0.1", File.ReadAllText("hosts.cfg").Trim());
-				ui.get<ListView>(hosts, "assignedhosts").Items[0].Selected = true;
+				Assert.Equal(new string[] { "cam0=10.0.0.1", "cam1=127.0.0.1" }, File.ReadAllLines("hosts.cfg"));
+				ui.get<ListView>(hosts, "assignedhosts").Items[1].Selected = true;
 				ui.get<TextBox>(hosts, "hostname").Text = "cam2";
 				ui.get<ComboBox>(hosts, "connectedclient").SelectedIndex = 1;
 				ui.click(hosts, "replacebutton");
 				hosts.Close();
 			});
-			Assert.Equal("cam2=127.0.0.1", File.ReadAllText(Path.Combine(dir, "hosts.cfg")).Trim());
+			Assert.Equal(new string[] { "cam0=10.0.0.1", "cam2=127.0.0.1" }, File.ReadAllLines(Path.Combine(dir, "hosts.cfg")));
 		}
 
 		/// <summary>

@@ -50,5 +50,17 @@ namespace tests
 			Assert.Equal(new string[] { "File Error: Could not create almelix_settings directory!" }, ui.boxes);
 			Assert.False(Directory.Exists("almelix_install"));
 		}
+
+		/// <summary>
+		/// Started from a folder without the program files, with no install folder to fall back on.
+		/// </summary>
+		[Fact]
+		public void folder_without_the_program_refused()
+		{
+			File.Delete("ftps.dll");
+			ui.run(delegate() { new backup().Show(); });
+			Assert.Equal(new string[] { "Error: Please run this program from your ALMELIX program directory." }, ui.boxes);
+			Assert.False(Directory.Exists("almelix_settings"));
+		}
 	}
 }

@@ -200,6 +200,9 @@ namespace tests
 			string adapter = "Adapter=" + iphelper.getAdapters()[0].Name;
 			ui.run(delegate() { new virtualAddressEditor(ref virtuals).ShowDialog(); }, delegate(Form f)
 			{
+				// a second editor closes itself and leaves this one the open one
+				new virtualAddressEditor(ref virtuals).Show();
+				Assert.Same(f, ui.get<Form>(f, "openDialog"));
 				ui.get<TextBox>(f, "profileName").Text = "cam1";
 				ui.click(f, "saveButton");
 				ui.get<TextBox>(f, "profileName").Text = "cam2";
@@ -212,13 +215,20 @@ namespace tests
 				ui.get<TextBox>(f, "address").Text = "192.168.64.20";
 				ui.click(f, "saveButton");
 				Assert.Equal("Address=192.168.64.20", File.ReadAllLines("cam1.vir")[0]);
+				Assert.Equal(new string[] { "64", "65" }, lines("subnets.cfg"));
+				// cam2 edited onto cam1's address fails and stays as it was.
+				ui.get<ListBox>(f, "addresses").SelectedIndex = 0;
+				ui.get<TextBox>(f, "address").Text = "192.168.64.20";
+				ui.click(f, "saveButton");
+				Assert.Equal("Address=192.168.65.10", File.ReadAllLines("cam2.vir")[0]);
+				Assert.True(((virtualAddress)virtuals[0]).valid);
 				ui.get<ListBox>(f, "addresses").SelectedIndex = 0;
 				ui.click(f, "RemoveButton");
 				Assert.False(File.Exists("cam2.vir"));
 				Assert.DoesNotContain("65", lines("subnets.cfg"));
 				f.Close();
 			});
-			Assert.Equal(new string[] { "New Profile Configured!", "New Profile Configured!", "New Profile Configured!", "Remove Profile?" }, captions());
+			Assert.Equal(new string[] { "New Profile Configured!", "New Profile Configured!", "New Profile Configured!", "Error", "Remove Profile?" }, captions());
 			// What the tray loads at its start.
 			foreach (virtualAddress v in virtuals)
 				v.release();

@@ -185,25 +185,26 @@ namespace ftps_tray
         private void hostlist_Load(object sender, System.EventArgs e)
         {
             assignedhosts.BeginUpdate();
+            // The columns are added before the file is read, so the list has headers whether or
+            // not the file could be read.
+            assignedhosts.Columns.Add("Host Name", 140, HorizontalAlignment.Left);
+            assignedhosts.Columns.Add("IP Address", 140, HorizontalAlignment.Left);
+            StreamReader cfgFile = null;
             try
             {
                 // force creation of the file if possible
                 if (!File.Exists("hosts.cfg"))
                     File.Create("hosts.cfg").Close();
                 
-                StreamReader cfgFile = new StreamReader("hosts.cfg", Encoding.ASCII);
-
-                // The columns are added inside try and again in catch, so the list has headers
-                // whether or not the file could be read.
-                assignedhosts.Columns.Add("Host Name", 140, HorizontalAlignment.Left);
-                assignedhosts.Columns.Add("IP Address", 140, HorizontalAlignment.Left);
+                cfgFile = new StreamReader("hosts.cfg", Encoding.ASCII);
                 
                 string line;
                 while ((line = cfgFile.ReadLine()) != null) 
                 {
-                    // Each line is "host=address", split at the first '='. A line without '='
-                    // makes IndexOf return -1, Substring throws, and the catch shows the
-                    // permission message, keeping only the lines before it.
+                    // Each line is "host=address", split at the first '='; a line without '='
+                    // names no host and is skipped, as the server skips it.
+                    if (line.IndexOf("=") == -1)
+                        continue;
                     string host = line.Substring(0, line.IndexOf("="));
                     string ipad = line.Substring(line.IndexOf("=")+1);
                     ListViewItem item = new ListViewItem(host);
@@ -214,8 +215,8 @@ namespace ftps_tray
             }
             catch (Exception)
             {
-                assignedhosts.Columns.Add("Host Name", 140, HorizontalAlignment.Left);
-                assignedhosts.Columns.Add("IP Address", 140, HorizontalAlignment.Left);
+                if (cfgFile != null)
+                    cfgFile.Close();
                 MessageBox.Show("Check permissions in the ALMELIX program directory.","Could not open Hosts file!");
             }
             assignedhosts.EndUpdate();

@@ -314,8 +314,8 @@ namespace ftps_tray {
             if (openDialog != null)
             {
                 dialogLock.ReleaseMutex();
-                // A second instance closes itself and raises the one already open. Its Closing
-                // handler then clears openDialog, so a later open will not find the first dialog.
+                // A second instance closes itself and raises the one already open, which stays in
+                // openDialog.
                 this.Close();
                 openDialog.BringToFront();
                 return;
@@ -381,8 +381,8 @@ namespace ftps_tray {
             // Use a nice, standard, IP address list, to save time.
             this.address.Text = "192.168." + subnet + ".10";
             this.subnet.Text = "255.255.255.0";
-            // currentSubnet records what was proposed, not what the user typed. Save marks this
-            // value as used even if the address text was edited by hand.
+            // currentSubnet records what was proposed, not what the user typed; Save marks the
+            // subnet of the address it saves as used.
             this.currentSubnet = subnet;
             return true;
         }
@@ -503,27 +503,36 @@ namespace ftps_tray {
             }
 
             // Merge the lists
+            virtualAddress oldProfile = null;
             if (this.addresses.SelectedIndex != -1)
             {
-                // If the profile already existed, we'll need to remove it to avoid duplicates
-                ((virtualAddress)this.virtuals[this.addresses.SelectedIndex]).delete();
-                // An edit is carried out as delete then re-add. The old entry is deleted before
-                // the new one is built, so if the new one proves invalid the old profile is
-                // already gone. The re-added entry moves to the end of both lists.
-                this.virtuals.RemoveAt(this.addresses.SelectedIndex);
-                this.addresses.Items.RemoveAt(this.addresses.SelectedIndex);
+                // If the profile already existed, its address is taken down first, so the edit
+                // may keep it; the profile itself goes only once the new address is up.
+                oldProfile = (virtualAddress)this.virtuals[this.addresses.SelectedIndex];
+                oldProfile.release();
             }
             virtualAddress newAddress = new virtualAddress(this.profileName.Text, goodAddress, goodSubnet, this.adapters[this.adapterList.SelectedIndex]);
             if (newAddress.valid)
             {
+                if (oldProfile != null)
+                {
+                    // An edit is carried out as delete then re-add, so the re-added entry moves to
+                    // the end of both lists; the old subnet is freed as Remove frees it.
+                    oldProfile.delete();
+                    this.virtuals.RemoveAt(this.addresses.SelectedIndex);
+                    this.addresses.Items.RemoveAt(this.addresses.SelectedIndex);
+                    byte[] oaBytes = oldProfile.Address.GetAddressBytes();
+                    if ((oaBytes[0] == 192) && (oaBytes[1] == 168))
+                        this.subnets.Remove((int)oaBytes[2]);
+                }
                 newAddress.save();
                 this.virtuals.Add(newAddress);
                 this.addresses.Items.Add(this.profileName.Text);
-                // Hashtable.Add throws on a key already present. That happens if currentSubnet was
-                // already recorded, for example when an existing profile is re-saved without a new
-                // autoConfigure, or when autoConfigure found no free subnet and left currentSubnet
-                // stale.
-                this.subnets.Add(this.currentSubnet, this.currentSubnet);
+                // The subnet marked as used is the one of the address saved, in the 192.168.x.y
+                // form that autoConfigure proposes.
+                byte[] naBytes = goodAddress.GetAddressBytes();
+                if ((naBytes[0] == 192) && (naBytes[1] == 168))
+                    this.subnets[(int)naBytes[2]] = (int)naBytes[2];
                 this.saveSubnets();
                 this.profileName.Text = "Adapter";
                 this.autoConfigure();
@@ -534,6 +543,9 @@ namespace ftps_tray {
             }
             else
             {
+                // A failed edit leaves the old profile as it was, its address up again.
+                if (oldProfile != null)
+                    oldProfile.commit();
                 System.Windows.Forms.MessageBox.Show("The system was unable to generate the new address!", "Error");
             }
 
@@ -675,13 +687,14 @@ namespace ftps_tray {
         }
 
 		/// <summary>
-		/// The dialog slot is cleared on every close, including the self-close of a duplicate
-		/// instance in Load.
+		/// The dialog slot is cleared when the dialog in it closes, not by the self-close of a
+		/// duplicate instance in Load.
 		/// </summary>
 		private void virtualAddressEditor_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
 			dialogLock.WaitOne();
-			openDialog = null;
+			if (openDialog == this)
+				openDialog = null;
 			dialogLock.ReleaseMutex();
 		}
     }

@@ -53,7 +53,7 @@ namespace almelix11upgrade
             this.Name = "backup";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "ALMELIX 1.0 -> 1.1 Upgrader";
-            this.Load += new System.EventHandler(this.backup_Load);
+            this.Shown += new System.EventHandler(this.backup_Load);
             this.ResumeLayout(false);
 
         }
@@ -70,9 +70,10 @@ namespace almelix11upgrade
 
         private void backup_Load(object sender, System.EventArgs e)
         {
+            // The work runs once the window is shown, and each step is painted before it starts.
+            Application.DoEvents();
             // Only when almelix.exe or ftps.dll is missing from the starting folder does it fall back
-            // to the fixed install folders, tried in order; if none of them exists, the backup
-            // goes ahead in the current folder unchecked.
+            // to the fixed install folders, tried in order; if none of them exists, it stops.
             if( ! System.IO.File.Exists("almelix.exe") || ! System.IO.File.Exists("ftps.dll") )
                 if( System.IO.Directory.Exists(@"C:\Program Files\ALMELIX 1.0RC2") )
                 {
@@ -117,6 +118,12 @@ namespace almelix11upgrade
                         return;
                     }
                 }
+                else
+                {
+                    MessageBox.Show("Please run this program from your ALMELIX program directory.", "Error");
+                    this.Close();
+                    return;
+                }
 
             try
             {
@@ -124,9 +131,8 @@ namespace almelix11upgrade
             }
             catch(Exception)
             {
-                // Returning without Close leaves this borderless form open with no control box, so
-                // the user has to end the process to get rid of it.
                 MessageBox.Show("Could not create almelix_settings directory!", "File Error");
+                this.Close();
                 return;
             }
 
@@ -160,6 +166,7 @@ namespace almelix11upgrade
             catch(Exception)
             {
                 MessageBox.Show("Could not copy settings files!", "File Error");
+                this.Close();
                 return;
             }
 
@@ -176,10 +183,12 @@ namespace almelix11upgrade
             catch(Exception)
             {
                 MessageBox.Show("Could not save location file to C drive...", "File Error");
+                this.Close();
                 return;
             }
 
             label1.Text = "Unpacking installer...";
+            Application.DoEvents();
             if( ! System.IO.Directory.Exists("almelix_install") )
                     System.IO.Directory.CreateDirectory("almelix_install");
             // The || chain stops at the first failure, so the remaining resources are never
@@ -194,11 +203,13 @@ namespace almelix11upgrade
             else
             {
                 label1.Text = "Running ALMELIX 1.1 installer...";
+                Application.DoEvents();
                 Process MyProcess = System.Diagnostics.Process.Start("almelix_install/Setup.Exe");
                 // The installer has to exit before the folder is deleted, since Setup.Exe and the
                 // msi are both held in it.
                 MyProcess.WaitForExit();
                 label1.Text = "Cleaning up...";
+                Application.DoEvents();
                 System.IO.Directory.Delete("almelix_install", true);
                 this.Close();
             }
@@ -206,10 +217,11 @@ namespace almelix11upgrade
 
         /// <summary>
         /// Copies one embedded resource to path+filename, replacing any file already there, and
-        /// returns false on any exception instead of throwing.
+        /// returns false on any exception instead of throwing, with the file it began closed.
         /// </summary>
         public static bool storeResource(string filename, string path)
         {
+            System.IO.FileStream wstr = null;
             try
             {
                 // Manifest resource names take the default namespace as a prefix, so "Setup.Exe"
@@ -217,7 +229,7 @@ namespace almelix11upgrade
                 // makes Read throw, which turns into false.
                 System.IO.Stream bytestr = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("almelix11upgrade."+filename);
                 byte[] buf = new byte[1*1024];
-                System.IO.FileStream wstr = new System.IO.FileStream(path+filename, 
+                wstr = new System.IO.FileStream(path+filename, 
                                                                     System.IO.FileMode.Create,
                                                                     System.IO.FileAccess.Write,
                                                                     System.IO.FileShare.None);
@@ -234,6 +246,8 @@ namespace almelix11upgrade
             }
             catch(Exception)
             {
+                if( wstr != null )
+                    wstr.Close();
                 return false;
             } 
         
