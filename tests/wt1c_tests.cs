@@ -111,10 +111,20 @@ namespace tests
 		public void profile_saved_to_card_loads_back()
 		{
 			wt1config f = open(), g = open();
-			ui.run(delegate() { set(f, profile); ui.click(f, "savebutton"); }, card);
-			Assert.True(File.Exists(Path.Combine(dir, "studio.nif")));
+			// A card file held open elsewhere can't be written, and the window says so.
+			using (File.Open(Path.Combine(dir, "studio.nif"), FileMode.Create, FileAccess.Write, FileShare.None))
+				ui.run(delegate() { set(f, profile); ui.click(f, "savebutton"); }, card);
+			Assert.StartsWith("Save Failed: ", Assert.Single(ui.boxes));
+			ui.run(delegate() { ui.click(f, "savebutton"); }, card);
+			Assert.Equal(884, new FileInfo(Path.Combine(dir, "studio.nif")).Length);
 			ui.run(delegate() { ui.get<TextBox>(g, "profilename").Text = "studio"; ui.click(g, "loadbutton"); }, card);
 			Assert.Equal(expected(profile), shown(g, profile));
+			// A file cut short loads what it holds; the fields past the cut keep their defaults.
+			using (FileStream cut = File.OpenWrite(Path.Combine(dir, "studio.nif")))
+				cut.SetLength(24 + 20 * 20);
+			ui.run(delegate() { ui.click(g, "loadbutton"); }, card);
+			object[] kept = { "user", "cam", "path", "", "port", 21m, "essid", "WFT-E1" };
+			Assert.Equal(expected(kept), shown(g, kept));
 			ui.run(delegate() { f.Close(); g.Close(); });
 		}
 
@@ -179,6 +189,21 @@ namespace tests
 				p.save();
 				Assert.Equal(proxy, new wfte1file("nprofile").FtpProxyIpAddress);
 			}
+		}
+
+		/// <summary>
+		/// A commit binds the object's address; one whose add fails leaves it unbound.
+		/// </summary>
+		[Fact]
+		public void address_commit_binds_or_leaves_unbound()
+		{
+			network_adapter adapter = iphelper.getAdapters()[0];
+			virtualAddress v = new virtualAddress("cam", IPAddress.Parse("192.168.70.10"), IPAddress.Parse("255.255.255.0"), adapter, false);
+			v.commit();
+			Assert.True(v.valid);
+			v.Adapter = null;
+			v.commit();
+			Assert.False(v.valid);
 		}
 
 		static string[] lines(string file)

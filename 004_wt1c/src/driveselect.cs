@@ -141,6 +141,7 @@ namespace wt1c
 			chooser.driveletter = preselect;
 			// Blocks until the dialog closes.
 			chooser.ShowDialog();
+			chooser.Dispose();
 			return chooser.driveletter;
 		}
 	}

@@ -194,9 +194,12 @@ namespace wt1c
 		/// </summary>
 		public void commit(){
 			// The old address is removed before the new one is added, so after a commit only one
-			// address is bound for this object.
+			// address is bound for this object; when the add fails none is, and valid is false.
 			try {
-				iphelper.deleteAddress(this.context);
+				if (this.context!=0){
+					iphelper.deleteAddress(this.context);
+					this.context = 0;
+				}
 				this.context = iphelper.addAddress(address, subnet, adepter.Index);
 			}catch {}
 		}
@@ -216,17 +219,24 @@ namespace wt1c
 		/// <summary>
 		/// saves any changes to the address file
 		/// </summary>
-		public void save(){
+		/// <returns>false when the file could not be written</returns>
+		public bool save(){
+			StreamWriter sw = null;
 			try {
 				// Overwrites the file; the key spellings match what the loading constructor
 				// accepts.
-				StreamWriter sw = new StreamWriter(this.name + ".vir",false,Encoding.ASCII);
+				sw = new StreamWriter(this.name + ".vir",false,Encoding.ASCII);
 				sw.WriteLine("Address=" + this.address.ToString());
 				sw.WriteLine("Subnet=" + this.subnet.ToString());
 				sw.WriteLine("Adapter=" + this.adepter.Name);
 				sw.Close();
 			}catch {
+				if (sw!=null){
+					sw.Close();
+				}
+				return false;
 			}
+			return true;
 		}
 
 		/// <summary>

@@ -104,11 +104,13 @@ namespace wt1c
 		/// <summary>
 		/// Reading and writing share count and buffer, so one instance serves one direction only.
 		/// Each read pulls a whole 20-byte record and hands out only its first 16 bytes; the
-		/// trailer is skipped.
+		/// trailer is skipped. A stream that ends inside a record throws EndOfStreamException.
 		/// </summary>
 		public byte readByte(){
 			if (valid==false || count>=16){
-				fs.Read(this.buffer,0,20);
+				for (int got = 0, n; got<20; got += n){
+					if ((n = fs.Read(this.buffer,got,20-got))==0) throw new EndOfStreamException();
+				}
 				count = 0;
 				valid = true;
 			}

@@ -109,9 +109,9 @@ namespace wt1c
 			return NProfile;
 		}
 
-		public static void convertWT1Profile(string source, string dest){
+		public static bool convertWT1Profile(string source, string dest){
 			wfte1file NProfile = convertWT1Profile(source);
-			NProfile.save(dest);
+			return NProfile.save(dest);
 		}
 
 		/// <summary>
@@ -124,10 +124,11 @@ namespace wt1c
 			byte[] btemp = new byte[256];
 			byte[] ttemp = new byte[4];
 			IPAddress adr;
+			FileStream fs = null;
 
 			try{
 				this.oldname = this.name = profilename;
-				FileStream fs = new FileStream(@filename,FileMode.Open,FileAccess.Read,FileShare.None);
+				fs = new FileStream(@filename,FileMode.Open,FileAccess.Read,FileShare.None);
 				// Skips the timestamp header written by save.
 				fs.Seek(24,SeekOrigin.Begin);
 
@@ -136,7 +137,7 @@ namespace wt1c
 				nf.readBytes(btemp, 0, 2);
 				// Files without the leading 0x1A 0x00 are ignored and every field keeps its
 				// previous value.
-				if (btemp[0] != 0x1A || btemp[1] != 0x00) { return; }
+				if (btemp[0] != 0x1A || btemp[1] != 0x00) { fs.Close(); return; }
 
 				nf.readBytes( btemp, 0, 2);
 				if (btemp[0] == 1) {
@@ -318,27 +319,30 @@ namespace wt1c
 
 				fs.Close();
 			}catch(Exception){
+				if (fs != null) { fs.Close(); }
 			}
 		}
 
 		/// <summary>
 		/// Saves the profile to name.nif
 		/// </summary>
-		public void save()
+		public bool save()
 		{
-			this.save(this.name+".nif");
+			return this.save(this.name+".nif");
 		}
 		
 		/// <summary>
 		/// Writes an NProfile-compatible NIF file to the disk
 		/// </summary>
 		/// <param name="filename">path to file output</param>
-		public void save(string filename){
+		/// <returns>false when the file could not be written</returns>
+		public bool save(string filename){
+			FileStream fs = null;
 			try{
 				byte[] btemp = new byte[256];
 				byte[] ttemp = new byte[4];
 				IPAddress adr;
-				FileStream fs = new FileStream(filename,FileMode.OpenOrCreate,FileAccess.Write,FileShare.None);
+				fs = new FileStream(filename,FileMode.OpenOrCreate,FileAccess.Write,FileShare.None);
 				//first 24 bytes are a timestamp.
 				DateTime now = DateTime.Now;
 				// Six 4-byte integers, 24 bytes in all, which load skips with Seek(24).
@@ -385,8 +389,8 @@ namespace wt1c
 				nf.writeByte(158); nf.writeByte(1); // moving on
 				ttemp = getAddress(this.FtpServerName);
 				nf.write(ttemp,0,4);
-				if (ttemp[0] != 0 && ttemp[1] != 0
-					 && ttemp[2] != 0 && ttemp[3] != 0) {
+				if (ttemp[0] != 0 || ttemp[1] != 0
+					 || ttemp[2] != 0 || ttemp[3] != 0) {
 					ttemp = new byte[32];
 					for (int s = 0; s < 32; s++) {
 						ttemp[s] = 0;
@@ -504,7 +508,10 @@ namespace wt1c
 
 				fs.Close();
 			}catch{
+				if (fs != null) { fs.Close(); }
+				return false;
 			}
+			return true;
 		}
 
 		/// <summary>

@@ -725,7 +725,7 @@ namespace wt1c
 		private void savebutton_Click(object sender, System.EventArgs e)
 		{
 			if (!this.collect() || !this.choosedrive()) return;
-			this.profile.save(this.drive + this.profile.name + ".nif");
+			if (!this.profile.save(this.drive + this.profile.name + ".nif")) MessageBox.Show("The profile could not be written to the card.", "Save Failed");
 		}
 
 		private void importbutton_Click(object sender, System.EventArgs e)
@@ -738,7 +738,7 @@ namespace wt1c
 		private void exportbutton_Click(object sender, System.EventArgs e)
 		{
 			if (!this.collect() || !this.choosedrive()) return;
-			this.profile.ConvertToWT1().save(this.drive + "WLANSET1.TXT");
+			if (!this.profile.ConvertToWT1().save(this.drive + "WLANSET1.TXT")) MessageBox.Show("The profile could not be written to the card.", "Save Failed");
 		}
 	}
 }

@@ -62,9 +62,10 @@ namespace wt1c
 		public void load(string profilename, string filename)
 		{
 			string buf;
+			StreamReader sr = null;
 			try {
 				this.oldname = this.name = profilename;
-				StreamReader sr = new StreamReader(filename, Encoding.ASCII);
+				sr = new StreamReader(filename, Encoding.ASCII);
 				while ((buf = sr.ReadLine()) != null){
 					int split = buf.IndexOf('=');
 					if (split <= 0) continue;
@@ -74,23 +75,29 @@ namespace wt1c
 				}
 				sr.Close();
 			}catch {
+				if (sr != null) sr.Close();
 			}
 		}
 
 		/// <summary>
 		/// Writes every field, in the order declared, to filename.
 		/// </summary>
-		public void save(string filename)
+		/// <returns>false when the file could not be written</returns>
+		public bool save(string filename)
 		{
+			StreamWriter sw = null;
 			try {
-				StreamWriter sw = new StreamWriter(filename, false, Encoding.ASCII);
+				sw = new StreamWriter(filename, false, Encoding.ASCII);
 				foreach (FieldInfo field in this.GetType().GetFields()){
 					if (field.Name == "name" || field.Name == "oldname") continue;
 					sw.WriteLine(field.Name + "=" + field.GetValue(this));
 				}
 				sw.Close();
 			}catch {
+				if (sw != null) sw.Close();
+				return false;
 			}
+			return true;
 		}
 	}
 }
