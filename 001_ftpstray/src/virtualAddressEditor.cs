@@ -525,7 +525,7 @@ namespace ftps_tray {
                     if ((oaBytes[0] == 192) && (oaBytes[1] == 168))
                         this.subnets.Remove((int)oaBytes[2]);
                 }
-                newAddress.save();
+                bool saved = newAddress.save();
                 this.virtuals.Add(newAddress);
                 this.addresses.Items.Add(this.profileName.Text);
                 // The subnet marked as used is the one of the address saved, in the 192.168.x.y
@@ -539,7 +539,10 @@ namespace ftps_tray {
                 // Clearing the selection makes the next Save create a new profile rather than
                 // replace one. It also fires SelectedIndexChanged, which does nothing for -1.
                 this.addresses.SelectedIndex = -1;
-                System.Windows.Forms.MessageBox.Show("The new profile has successfully been loaded into the system!", "New Profile Configured!");
+                if (saved)
+                    System.Windows.Forms.MessageBox.Show("The new profile has successfully been loaded into the system!", "New Profile Configured!");
+                else
+                    System.Windows.Forms.MessageBox.Show("The new address is up, but its profile could not be saved and will not be loaded again.", "Error");
             }
             else
             {
