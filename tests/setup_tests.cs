@@ -171,7 +171,7 @@ namespace tests
 					ui.click(f, "back");
 					ui.click(f, "nextbutton");
 				},
-				delegate(Form f) { press(f, "auto"); ui.click(f, "nextbutton"); },
+				delegate(Form f) { press(f, "auto"); press(f, "force"); ui.click(f, "nextbutton"); },
 				delegate(Form f)
 				{
 					press(f, "host");
@@ -182,7 +182,7 @@ namespace tests
 					ui.click(f, "nextbutton");
 				},
 				defaults);
-			same(new ftpuser("dan", ""), "pw_dan", "pics/%user%/", "%host%_", true, false, false);
+			same(new ftpuser("dan", ""), "pw_dan", "pics/%user%/", "*%host%_", true, false, false);
 		}
 
 		/// <summary>
@@ -198,16 +198,24 @@ namespace tests
 
 		/// <summary>
 		/// U2: rename, new password, home and prefix through the '?' builders, options; the edit page
-		/// and the start page still take clicks after the builders and the picker have gone.
+		/// and the start page still take clicks after the builders and the picker have gone. A save
+		/// while NAME.usr is in use and a rename onto a taken name are refused and the page stays.
 		/// </summary>
 		[Fact]
 		public void modify_user()
 		{
 			new ftpuser("alice", "pw", "old/", "*CAM_", true, false, false);
+			new ftpuser("bob", "pw_bob", "", "", false, false, false);
 			opening(410, 52, start("editusers"),
 				delegate(Form f) { pick(f, "userlist", "alice"); ui.click(f, "nextbutton"); },
 				delegate(Form f)
 				{
+					FileStream inuse = File.Open("alice.usr", FileMode.Open, FileAccess.Read, FileShare.None);
+					ui.click(f, "nextbutton");
+					inuse.Close();
+					type(f, "username", "bob");
+					ui.click(f, "nextbutton");
+					Assert.True(f.Visible, "the page closed");
 					type(f, "username", "carol");
 					type(f, "password", "newpw");
 					ui.click(f, "homehelp");
@@ -218,9 +226,13 @@ namespace tests
 				},
 				delegate(Form f) { press(f, "user"); ui.click(f, "add"); ui.click(f, "nextbutton"); },
 				delegate(Form f) { press(f, "ipaddress"); ui.click(f, "add"); ui.click(f, "nextbutton"); });
-			Assert.Equal(new string[] { "Success: The user carol has successfully been modified!" }, ui.boxes);
+			Assert.Equal(3, ui.boxes.Count);
+			Assert.StartsWith("Unable to write alice.usr file: Error: ", ui.boxes[0]);
+			Assert.StartsWith("Unable to rename alice.usr to bob.usr: Error: ", ui.boxes[1]);
+			Assert.Equal("Success: The user carol has successfully been modified!", ui.boxes[2]);
 			Assert.False(File.Exists("alice.usr"));
 			same(new ftpuser("carol", ""), "newpw", "old/%user%/", "*CAM_%ipaddress%", true, true, true);
+			same(new ftpuser("bob", ""), "pw_bob", "", "", false, false, false);
 		}
 
 		/// <summary>
@@ -307,12 +319,13 @@ namespace tests
 		}
 
 		/// <summary>
-		/// U5: root, autostart and threshold into setup.cfg, a non-integer threshold refused; the
-		/// window shows them again.
+		/// U5: root, autostart and threshold into setup.cfg, a non-integer threshold refused; while
+		/// setup.cfg is in use Apply says so and the window keeps them; the window shows them again.
 		/// </summary>
 		[Fact]
 		public void server_settings()
 		{
+			FileStream inuse = File.Open("setup.cfg", FileMode.Create, FileAccess.Write, FileShare.None);
 			opening(460, 170, delegate(Form f)
 			{
 				type(f, "root", "/srv/pics");
@@ -322,8 +335,13 @@ namespace tests
 				Assert.Equal("0", ui.get<TextBox>(f, "threshold").Text);
 				type(f, "threshold", "4096");
 				ui.click(f, "apply");
+				Assert.True(f.Visible, "the window closed");
+				inuse.Close();
+				ui.click(f, "apply");
 			});
-			Assert.Equal(new string[] { "Invalid Threshold: The threshold value must be a valid integer input!" }, ui.boxes);
+			Assert.Equal(2, ui.boxes.Count);
+			Assert.Equal("Invalid Threshold: The threshold value must be a valid integer input!", ui.boxes[0]);
+			Assert.StartsWith("Unable to write settings to setup.cfg file: Error: ", ui.boxes[1]);
 			Assert.Equal(new string[] { "root=/srv/pics", "autostart=0", "equivthresh=4096" }, File.ReadAllLines("setup.cfg"));
 
 			opening(460, 170, delegate(Form f)

@@ -368,10 +368,9 @@ namespace ftps_setup
 			// Under Mono the wizard's Hide leaves this page disabled.
 			this.Enabled=true;
 			// A canceled wizard leaves the field unchanged.
-			if (bp.canceled)
-				return;
-
-			home.Text=bp.getpath();
+			if (!bp.canceled)
+				home.Text=bp.getpath();
+			bp.Dispose();
 		}
 
 		private void prefixhelp_Click(object sender, System.EventArgs e)
@@ -385,11 +384,10 @@ namespace ftps_setup
 			bp.ShowDialog();
 			// Under Mono the wizard's Hide leaves this page disabled.
 			this.Enabled=true;
-			if (bp.canceled)
-				return;
-
 			// The wizard's result replaces the prefix text, not appends to it.
-			prefix.Text=bp.getpath();
+			if (!bp.canceled)
+				prefix.Text=bp.getpath();
+			bp.Dispose();
 		}
 
 		private void prefix_enable_CheckedChanged(object sender, System.EventArgs e)
@@ -403,17 +401,26 @@ namespace ftps_setup
 
 		private void nextbutton_Click(object sender, System.EventArgs e)
 		{
+			if (username.Text.Length==0)
+			{
+				MessageBox.Show("The username cannot be empty.", "Error in username");
+				return;
+			}
 			if (username.Text!=user.username)
 			{
 				try
 				{
 					// The profile file is named after the user plus ".usr", relative to the
 					// current directory. It is renamed before the profile is rewritten below, so
-					// the rewrite lands on the new name. Any exception from the move is ignored
-					// and the save continues.
+					// the rewrite lands on the new name. A failed move, e.g. onto a taken name,
+					// is reported and nothing is saved.
 					System.IO.File.Move(user.username+".usr", username.Text+".usr");
 				}
-				catch (System.Exception) {}
+				catch (System.Exception exc)
+				{
+					MessageBox.Show("Error: "+exc.Message, "Unable to rename "+user.username+".usr to "+username.Text+".usr");
+					return;
+				}
 			}
 			// This rebuilds the same encoding that the constructor parses. Enabled, Forced and
 			// "IMG_" give "*IMG_". When Enabled is unchecked the text is dropped, but the "*" is
@@ -426,8 +433,16 @@ namespace ftps_setup
 			if (prefix_forced.Checked)
 				pref="*"+pref;
 			// The new object is not kept. Only the side effect of constructing it with these
-			// values is relied on to store the edited profile.
-			new ftps.ftpuser(username.Text, password.Text, home.Text, pref, createpath.Checked, overwrite.Checked, log.Checked);
+			// values is relied on to store the edited profile; a failed write is reported.
+			try
+			{
+				new ftps.ftpuser(username.Text, password.Text, home.Text, pref, createpath.Checked, overwrite.Checked, log.Checked);
+			}
+			catch (System.Exception exc)
+			{
+				MessageBox.Show("Error: "+exc.Message, "Unable to write "+username.Text+".usr file");
+				return;
+			}
 			MessageBox.Show("The user "+username.Text+" has successfully been modified!", "Success");
 			// The page is hidden rather than closed or disposed.
 			Hide();

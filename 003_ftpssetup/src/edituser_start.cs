@@ -193,10 +193,15 @@ namespace ftps_setup
                 // the remaining pages are skipped.
                 if (template_user != null) {
                     // The constructed ftpuser is not kept, so any saving has to happen inside the
-                    // constructor.
-                    new ftpuser(username, password, template_user.home, 
-                            template_user.prefix, template_user.createpath, template_user.overwrite,
-                            template_user.log);
+                    // constructor; a failed write is reported instead of the success.
+                    try {
+                        new ftpuser(username, password, template_user.home, 
+                                template_user.prefix, template_user.createpath, template_user.overwrite,
+                                template_user.log);
+                    } catch (System.Exception exc) {
+                        MessageBox.Show("Error: " + exc.Message, "Unable to write " + username + ".usr file");
+                        return;
+                    }
 
                     MessageBox.Show("The user " + username + " has been succesfully added to the server!",
                             "User Added");
@@ -231,8 +236,8 @@ namespace ftps_setup
                     return;
                 }
 
-                // getprefix returns null for the dynamic option, "" or "*" for disabled, and the
-                // typed text, optionally starting with "*", for manual.
+                // getprefix returns null for the dynamic option, "" for disabled, and the typed
+                // text, optionally starting with "*", for manual.
                 prefix = newuser_getprefix.getresult();
 
                 // Only the dynamic choice reaches here, so buildpath is reused with a prefix
@@ -248,7 +253,8 @@ namespace ftps_setup
                     if (makeprefix.canceled == true) {
                         return;
                     }
-                    prefix = makeprefix.getpath();
+                    // A forced dynamic prefix starts with "*" like a forced manual one.
+                    prefix = (newuser_getprefix.forced ? "*" : "") + makeprefix.getpath();
                 }
 
                 options newuser_options = new options();
@@ -262,8 +268,13 @@ namespace ftps_setup
                 log_en = newuser_options.log_en;
 
                 // The argument order here is createpath then overwrite, matching the template
-                // branch above.
-                ftpuser newuser = new ftpuser(username, password, homedir, prefix, createpath_en, overwrite_en, log_en);
+                // branch above, and a failed write is reported the same way.
+                try {
+                    ftpuser newuser = new ftpuser(username, password, homedir, prefix, createpath_en, overwrite_en, log_en);
+                } catch (System.Exception exc) {
+                    MessageBox.Show("Error: " + exc.Message, "Unable to write " + username + ".usr file");
+                    return;
+                }
 
                 MessageBox.Show("The user " + username + " has been succesfully added to the server!", "User Added");
 
@@ -300,10 +311,10 @@ namespace ftps_setup
 
                 try {
                     // The relative path is resolved against the current working directory, so the
-                    // account files must sit there. Any failure is swallowed, and no message is
-                    // shown either way.
+                    // account files must sit there. Only a failure is reported.
                     System.IO.File.Delete(remove.username + ".usr");
-                } catch (System.Exception) {
+                } catch (System.Exception exc) {
+                    MessageBox.Show("Error: " + exc.Message, "Unable to remove " + remove.username + ".usr");
                 }
                 return;
             }

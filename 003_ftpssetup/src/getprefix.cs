@@ -11,6 +11,8 @@ namespace ftps_setup
     public class getprefix : user_template
     {
         private string prefixvalue;
+        // Force as checked for the dynamic choice, whose prefix the caller builds.
+        public bool forced;
         private System.Windows.Forms.RadioButton disable;
         private System.Windows.Forms.RadioButton auto;
         private System.Windows.Forms.RadioButton manual;
@@ -209,12 +211,13 @@ namespace ftps_setup
             else if (auto.Checked) {
                 // Null asks the caller to run the prefix builder, and it is never a stored value.
                 prefixvalue = null;
+                forced = force.Checked;
             }
             else if (disable.Checked) {
-                // An empty string disables the prefix, and "*" keeps it disabled even against a
-                // login override.
+                // An empty string disables the prefix. Force is greyed out for this choice, so a
+                // check left in it from another choice counts for nothing.
                 prefixvalue = "";
-                if (force.Checked) {
+                if (force.Checked && force.Enabled) {
                     prefixvalue = "*";
                 }
             }
@@ -225,8 +228,8 @@ namespace ftps_setup
 
 
         /// <summary>
-        /// Force is enabled for both the manual and dynamic choices, but the dynamic result is null
-        /// and never carries the "*".
+        /// Force is enabled for both the manual and dynamic choices; the dynamic result is null, so
+        /// its force is handed over in forced.
         /// </summary>
         private void disable_CheckedChanged(object sender, System.EventArgs e)
         {

@@ -204,6 +204,12 @@ namespace ftps_setup {
 				valid = false;
 			}
 			
+			// An empty name would be stored as ".usr", a user with no name.
+			if(username.Text.Length==0) {
+				System.Windows.Forms.MessageBox.Show("The username cannot be empty.", "Error in Username");
+				valid = false;
+			}
+			
 			// An existing "<name>.usr" file in the working directory counts as a taken name. Each
 			// failed check shows its own message, so one click can raise several.
 			if(File.Exists(username.Text+".usr")) {

@@ -53,19 +53,23 @@ namespace ftps_setup
 			existing.Items.Add("Add New Host...");
 			try {
 				string line = "";
-				StreamReader sr = new StreamReader("hosts.cfg");
-				while((line = sr.ReadLine()) != null) {
-					// Reading stops at the first line without '='; later lines are dropped and are
-					// gone after the next save.
-					if(line.IndexOf("=")==-1)
-						break;
-			
-					hostnames.Add(line.Substring(0, line.LastIndexOf("=")));
-					existing.Items.Add(line.Substring(0, line.LastIndexOf("=")));
-					ipaddresses.Add(line.Substring(line.LastIndexOf("=")+1));
+				using(StreamReader sr = new StreamReader("hosts.cfg")) {
+					while((line = sr.ReadLine()) != null) {
+						// A line without '=', e.g. a blank one, is skipped, as the server skips it.
+						if(line.IndexOf("=")==-1)
+							continue;
+				
+						hostnames.Add(line.Substring(0, line.LastIndexOf("=")));
+						existing.Items.Add(line.Substring(0, line.LastIndexOf("=")));
+						ipaddresses.Add(line.Substring(line.LastIndexOf("=")+1));
+					}
 				}
-				sr.Close();
-			} catch(Exception) { }
+			} catch(FileNotFoundException) {
+			} catch(Exception) {
+				// A Save would overwrite the hosts that could not be read.
+				MessageBox.Show("Check permissions in the ALMELIX program directory.","Could not open Hosts file!");
+				done.Enabled = false;
+			}
 		}
 
 		/// <summary>
@@ -376,14 +380,17 @@ namespace ftps_setup
 
 		private void done_Click(object sender, System.EventArgs e) {
 			try {
-				// The file is overwritten from the in-memory lists; a write error is ignored and
-				// the form still hides.
-				StreamWriter sw = new StreamWriter("hosts.cfg", false);
-				for(int i=0; i<hostnames.Count; i++) {
-					sw.WriteLine((string)hostnames[i]+"="+(string)ipaddresses[i]);
+				// The file is overwritten from the in-memory lists; on a write error the form stays
+				// open with them.
+				using(StreamWriter sw = new StreamWriter("hosts.cfg", false)) {
+					for(int i=0; i<hostnames.Count; i++) {
+						sw.WriteLine((string)hostnames[i]+"="+(string)ipaddresses[i]);
+					}
 				}
-				sw.Close();
-			} catch(Exception) { }
+			} catch(Exception exc) {
+				MessageBox.Show("Error: " + exc.Message, "Unable to write hosts to hosts.cfg file");
+				return;
+			}
 
 			Hide();
 		}

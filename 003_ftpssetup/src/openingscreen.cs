@@ -95,14 +95,17 @@ namespace ftps_setup
             if (e.X >= 365 && e.X <= 455 && e.Y >= 35 && e.Y <= 70) {
                 edituser_start newuser = new edituser_start();
                 newuser.ShowDialog();
+                newuser.Dispose();
             }
             else if (e.X >= 395 && e.X <= 485 && e.Y >= 90 && e.Y <= 125) {
                 hosts_template service = new hosts_template();
                 service.ShowDialog();
+                service.Dispose();
             }
             else if (e.X >= 410 && e.X <= 515 && e.Y >= 150 && e.Y <= 190) {
                 server_template globals = new server_template();
                 globals.ShowDialog();
+                globals.Dispose();
             }
             // Under Mono a dialog that ends by hiding itself leaves this form disabled, and the
             // picture would take no further clicks.

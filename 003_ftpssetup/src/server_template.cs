@@ -318,9 +318,10 @@ namespace ftps_setup {
 	  setupcfg.WriteLine("equivthresh=" + threshold.Text);
 	}
 	setupcfg.Close();
-      } catch(Exception) {
-	//yo, like, its only a setupapp.  I'm not goin' to sweat a
-	//few failed writes.
+      } catch(Exception exc) {
+	// The window stays open with the settings, so the user can apply them again or cancel.
+	MessageBox.Show("Error: " + exc.Message, "Unable to write settings to setup.cfg file");
+	return;
       }
       this.Hide();
     }
