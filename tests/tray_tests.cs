@@ -217,7 +217,7 @@ namespace tests
 				});
 			Assert.Equal("Invalid Equivalence Threshold Value: This field requires an integer value.", ui.boxes[0]);
 			Assert.Equal(new string[] { "root=pictures", "equivthresh=4096", "autostart=0" }, File.ReadAllLines(Path.Combine(dir, "setup.cfg")));
-			ui.run(delegate() { ui.call(tray, "menuItem3_Click", null, EventArgs.Empty); },
+			ui.run(delegate() { ui.call(tray, "menu_about_Click", null, EventArgs.Empty); },
 				delegate(Form f) { Assert.IsType<about>(f); ui.click(f, "okay"); });
 		}
 	}

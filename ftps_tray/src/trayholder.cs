@@ -32,7 +32,7 @@ namespace ftps_tray
         private System.Windows.Forms.MenuItem currentlyonlinemenu;
         private System.Windows.Forms.MenuItem configmenu;
         private System.Windows.Forms.MenuItem menuItem2;
-        private System.Windows.Forms.MenuItem menuItem3;
+        private System.Windows.Forms.MenuItem menu_about;
         private System.Windows.Forms.MenuItem menuItem5;
         private System.Windows.Forms.MenuItem config_wt1;
         private bool running;
@@ -173,7 +173,7 @@ namespace ftps_tray
 			this.menuItem2 = new System.Windows.Forms.MenuItem();
 			this.currentlyonlinemenu = new System.Windows.Forms.MenuItem();
 			this.menuItem4 = new System.Windows.Forms.MenuItem();
-			this.menuItem3 = new System.Windows.Forms.MenuItem();
+			this.menu_about = new System.Windows.Forms.MenuItem();
 			this.menu_exit = new System.Windows.Forms.MenuItem();
 			this.rootdialog = new System.Windows.Forms.FolderBrowserDialog();
 			// 
@@ -200,7 +200,7 @@ namespace ftps_tray
 																					 this.menuItem2,
 																					 this.currentlyonlinemenu,
 																					 this.menuItem4,
-																					 this.menuItem3,
+																					 this.menu_about,
 																					 this.menu_exit});
 			// 
 			// menu_start
@@ -254,7 +254,7 @@ namespace ftps_tray
 			// 
 			this.config_wt1.Index = 8;
 			this.config_wt1.Text = "Configure &WT-1/WFT-E1...";
-			this.config_wt1.Click += new System.EventHandler(this.menuItem6_Click);
+			this.config_wt1.Click += new System.EventHandler(this.config_wt1_Click);
 			// 
 			// adapterConfigMenu
 			// 
@@ -278,11 +278,11 @@ namespace ftps_tray
 			this.menuItem4.Index = 12;
 			this.menuItem4.Text = "-";
 			// 
-			// menuItem3
+			// menu_about
 			// 
-			this.menuItem3.Index = 13;
-			this.menuItem3.Text = "About...";
-			this.menuItem3.Click += new System.EventHandler(this.menuItem3_Click);
+			this.menu_about.Index = 13;
+			this.menu_about.Text = "About...";
+			this.menu_about.Click += new System.EventHandler(this.menu_about_Click);
 			// 
 			// menu_exit
 			// 
@@ -413,7 +413,7 @@ namespace ftps_tray
             config.ShowDialog();
         }
 
-        private void menuItem3_Click(object sender, System.EventArgs e)
+        private void menu_about_Click(object sender, System.EventArgs e)
         {
             about help = new about();
             help.ShowDialog();
@@ -424,7 +424,7 @@ namespace ftps_tray
             ftpservice.hardkill();
         }
 
-        private void menuItem6_Click(object sender, System.EventArgs e)
+        private void config_wt1_Click(object sender, System.EventArgs e)
         {
             wt1c.wt1config configer = new wt1c.wt1config();
             configer.Show();
