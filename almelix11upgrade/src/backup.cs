@@ -53,7 +53,7 @@ namespace almelix11upgrade
             this.Name = "backup";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "ALMELIX 1.0 -> 1.1 Upgrader";
-            this.Shown += new System.EventHandler(this.backup_Load);
+            this.Shown += new System.EventHandler(this.backup_Shown);
             this.ResumeLayout(false);
 
         }
@@ -68,7 +68,7 @@ namespace almelix11upgrade
 			Application.Run(new backup());
 		}
 
-        private void backup_Load(object sender, System.EventArgs e)
+        private void backup_Shown(object sender, System.EventArgs e)
         {
             // The work runs once the window is shown, and each step is painted before it starts.
             Application.DoEvents();
