@@ -359,7 +359,7 @@ namespace ftps_setup
 		/// </summary>
 		private void staticbutton_CheckedChanged(object sender, System.EventArgs e)
 		{
-			if(Convert.ToBoolean(staticbutton.Checked))	
+			if(staticbutton.Checked)	
 				static_string.Enabled=true;
 			
 			else 
@@ -372,7 +372,7 @@ namespace ftps_setup
 		/// </summary>
 		private void date_CheckedChanged(object sender, System.EventArgs e)
 		{
-			if(Convert.ToBoolean(date.Checked))
+			if(date.Checked)
 				datepanel.Enabled=true;
 			else
 				datepanel.Enabled=false;
@@ -385,35 +385,35 @@ namespace ftps_setup
 		/// </summary>
 		private void add_Click(object sender, System.EventArgs e) {
 			string add="";
-			if(Convert.ToBoolean(staticbutton.Checked)) {
+			if(staticbutton.Checked) {
 				add=static_string.Text + seperator;
 			}
-			else if(Convert.ToBoolean(ipaddress.Checked)) {
+			else if(ipaddress.Checked) {
 				add="%ipaddress%" + seperator;
 			}
-			else if(Convert.ToBoolean(host.Checked)) {
+			else if(host.Checked) {
 				add="%host%" + seperator;
 			}
-			else if(Convert.ToBoolean(user.Checked)) {
+			else if(user.Checked) {
 				add="%user%" + seperator;
 			}
-			else if(Convert.ToBoolean(prefix.Checked)) {
+			else if(prefix.Checked) {
 				add="%prefix%" + seperator;
 			}
-			else if(Convert.ToBoolean(date.Checked)) {
-				if(Convert.ToBoolean(writendate.Checked)) {
+			else if(date.Checked) {
+				if(writendate.Checked) {
 					add="%date%" + seperator;
 				}
-				else if(Convert.ToBoolean(numdate.Checked)) {
+				else if(numdate.Checked) {
 					add="%daten%" + seperator;
 				}
-				else if(Convert.ToBoolean(rnumdate.Checked)) {
+				else if(rnumdate.Checked) {
 					add="%datern%" + seperator;
 				}
-				else if(Convert.ToBoolean(treedate.Checked)) {
+				else if(treedate.Checked) {
 					add="%datetree%" + seperator;
 				}
-				else if(Convert.ToBoolean(longtreedate.Checked)) {
+				else if(longtreedate.Checked) {
 					add="%datetreelong%" + seperator;
 				}
 			}

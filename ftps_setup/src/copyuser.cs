@@ -38,13 +38,13 @@ namespace ftps_setup
 			//
 			InitializeComponent();
 
-			string temp = "To aid in adding additional users, this wizard allows administrators to copy ";
-			temp += "the parameters from another user.  This allows one to carefully setup a single user ";
-			temp += "and then add additional users with only a few clicks.  If you wish to create a completely ";
-			temp += "new user, leave the 'Enter New Parameters' item checked.  Otherwise, click on the ";
-			temp += "'Copy Parameters from an Existing User' item and select a user to copy parameters from.";
+			string helpstring = "To aid in adding additional users, this wizard allows administrators to copy ";
+			helpstring += "the parameters from another user.  This allows one to carefully setup a single user ";
+			helpstring += "and then add additional users with only a few clicks.  If you wish to create a completely ";
+			helpstring += "new user, leave the 'Enter New Parameters' item checked.  Otherwise, click on the ";
+			helpstring += "'Copy Parameters from an Existing User' item and select a user to copy parameters from.";
 
-			sethelplabel(temp);
+			sethelplabel(helpstring);
 
 			// Searches the current working directory, not the program folder, so the list depends
 			// on where the setup was started.

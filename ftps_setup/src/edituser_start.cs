@@ -172,8 +172,6 @@ namespace ftps_setup
                     return;
                 }
 
-                newuser_getusername.retrieve_username();
-
                 username = newuser_getusername.retrieve_username();
                 password = newuser_getusername.retrieve_password();
 
@@ -270,7 +268,7 @@ namespace ftps_setup
                 // The argument order here is createpath then overwrite, matching the template
                 // branch above, and a failed write is reported the same way.
                 try {
-                    ftpuser newuser = new ftpuser(username, password, homedir, prefix, createpath_en, overwrite_en, log_en);
+                    new ftpuser(username, password, homedir, prefix, createpath_en, overwrite_en, log_en);
                 } catch (System.Exception exc) {
                     MessageBox.Show("Error: " + exc.Message, "Unable to write " + username + ".usr file");
                     return;

@@ -19,14 +19,10 @@ namespace ftps_setup {
 		private System.Windows.Forms.Label hint02;
 		private System.Windows.Forms.Label hint003;
 
-		private bool done;
-
 		private System.ComponentModel.IContainer components = null;
 		 
 		public getusername() {
 			InitializeComponent();
-			
-			done = false;
 			
 			// attach the help string
 			
