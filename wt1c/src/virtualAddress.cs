@@ -26,7 +26,6 @@ namespace wt1c
 		IPAddress subnet;
 		string name = "adapter0";
 		network_adapter adepter;
-		string adapname;
 
 		/// <summary>
 		/// Shorthand that binds the address to the adapter immediately.

@@ -341,7 +341,6 @@ namespace wt1c
 			try{
 				byte[] btemp = new byte[256];
 				byte[] ttemp = new byte[4];
-				IPAddress adr;
 				fs = new FileStream(filename,FileMode.OpenOrCreate,FileAccess.Write,FileShare.None);
 				//first 24 bytes are a timestamp.
 				DateTime now = DateTime.Now;
@@ -561,8 +560,7 @@ namespace wt1c
 			// Byte 0 is the first octet: {192,168,1,2} gives 33663168, which IPAddress reads as
 			// 192.168.1.2.
 			long laddr = addr[3] * 16777216L + addr[2] * 65536L + addr[1] * 256L + addr[0];
-			IPAddress now = new IPAddress(laddr);
-			return now;
+			return new IPAddress(laddr);
 		}
 
 		/// <summary>
@@ -579,7 +577,7 @@ namespace wt1c
 				if (i<name.Length){
 					tmp[i] = (byte)name[i];
 				}else{
-					tmp[i] = (byte)0;
+					tmp[i] = 0;
 				}
 			}
 			//returns the string padded with \0 at the end, and is fieldlength big.
