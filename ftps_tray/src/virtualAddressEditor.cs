@@ -593,7 +593,7 @@ namespace ftps_tray {
                 if ((oaBytes[0] == 192) && (oaBytes[1] == 168))
                 {
                     // Remove the old subnet to allow for availability later on.
-                    object okey = ((int)(oaBytes[2]));
+                    object okey = (int)oaBytes[2];
                     if (this.subnets.ContainsKey(okey))
                     {
                         this.subnets.Remove(okey);
@@ -675,7 +675,7 @@ namespace ftps_tray {
             {
                 this.help.Text = "Select the network adapter that you would like to configure a new IP Address for.  The selected adapter should be the one you expect the transmitter to connect through.";
             }
-            else if ((sender == this.address) || (sender == (this.addressLabel)))
+            else if ((sender == this.address) || (sender == this.addressLabel))
             {
                 this.help.Text = "The new IP Address that you want to create and attach to the selected adapter.  This will be the address you should use in your camera's FTP Server setting.";
             }
