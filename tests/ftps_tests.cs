@@ -9,7 +9,7 @@ using Xunit;
 namespace tests
 {
 	/// <summary>
-	/// The FTP server (S1-S7) in-process on port 21, talked to over TCP as a transmitter would.
+	/// The FTP server in-process on port 21, talked to over TCP as a transmitter would.
 	/// Each test runs in its own temp program folder.
 	/// </summary>
 	public class ftps_tests : IDisposable

@@ -8,7 +8,7 @@ using ftps_setup;
 namespace tests
 {
 	/// <summary>
-	/// U1-U6: the setup program from its opening picture, each test in a program folder of its own.
+	/// The setup program from its opening picture, each test in a program folder of its own.
 	/// </summary>
 	public class setup_tests : IDisposable
 	{
@@ -128,7 +128,7 @@ namespace tests
 		}
 
 		/// <summary>
-		/// U1 with new parameters: every home choice (static, root, built with Add, Back and Clear) and
+		/// A new user with new parameters: every home choice (static, root, built with Add, Back and Clear) and
 		/// every prefix choice (disabled, manual, forced, dynamic), then the options page.
 		/// </summary>
 		[Fact]
@@ -186,7 +186,7 @@ namespace tests
 		}
 
 		/// <summary>
-		/// U1 by copying: the list names alice as the user knows her, and bob gets her settings.
+		/// A new user by copying: the list names alice as the user knows her, and bob gets her settings.
 		/// </summary>
 		[Fact]
 		public void create_by_copying()
@@ -197,7 +197,7 @@ namespace tests
 		}
 
 		/// <summary>
-		/// U2: rename, new password, home and prefix through the '?' builders, options; the edit page
+		/// Modify: rename, new password, home and prefix through the '?' builders, options; the edit page
 		/// and the start page still take clicks after the builders and the picker have gone. A save
 		/// while NAME.usr is in use and a rename onto a taken name are refused and the page stays.
 		/// </summary>
@@ -236,7 +236,7 @@ namespace tests
 		}
 
 		/// <summary>
-		/// U3: No keeps the user, Yes deletes NAME.usr and no other.
+		/// Remove: No keeps the user, Yes deletes NAME.usr and no other.
 		/// </summary>
 		[Fact]
 		public void remove_user()
@@ -259,7 +259,7 @@ namespace tests
 		}
 
 		/// <summary>
-		/// U1/U2 refusals: a name with '/', a taken name, Modify's Next with no user picked.
+		/// Create and Modify refusals: a name with '/', a taken name, Modify's Next with no user picked.
 		/// </summary>
 		[Fact]
 		public void refusals()
@@ -285,7 +285,7 @@ namespace tests
 		}
 
 		/// <summary>
-		/// U4: add, replace and remove entries; Save writes hosts.cfg, Cancel leaves it.
+		/// Hosts: add, replace and remove entries; Save writes hosts.cfg, Cancel leaves it.
 		/// </summary>
 		[Fact]
 		public void hosts_editor()
@@ -319,7 +319,7 @@ namespace tests
 		}
 
 		/// <summary>
-		/// U5: root, autostart and threshold into setup.cfg, a non-integer threshold refused; while
+		/// Server settings: root, autostart and threshold into setup.cfg, a non-integer threshold refused; while
 		/// setup.cfg is in use Apply says so and the window keeps them; the window shows them again.
 		/// </summary>
 		[Fact]
@@ -355,7 +355,7 @@ namespace tests
 		}
 
 		/// <summary>
-		/// U6: after a window was used, the picture's bottom-right corner ends the program, and only it.
+		/// After a window was used, the picture's bottom-right corner ends the program, and only it.
 		/// </summary>
 		[Fact]
 		public void exit_from_corner()

@@ -106,7 +106,7 @@ namespace tests
 		}
 
 		/// <summary>
-		/// T1, T11: setup.cfg and the switches (the last word) decide autostart and the adapter
+		/// Start and Exit: setup.cfg and the switches (the last word) decide autostart and the adapter
 		/// menu; Exit kills the server.
 		/// </summary>
 		[Fact]
@@ -128,7 +128,7 @@ namespace tests
 		}
 
 		/// <summary>
-		/// T2, T3: Drop All ends the clients and keeps listening; Stop refuses, Start accepts,
+		/// Drop All ends the clients and keeps listening; Stop refuses, Start accepts,
 		/// each setting its icon.
 		/// </summary>
 		[Fact]
@@ -153,7 +153,7 @@ namespace tests
 		}
 
 		/// <summary>
-		/// T9, T5: Status lists the clients and follows a new one; Edit Hosts lists hosts.cfg and
+		/// Status lists the clients and follows a new one; Edit Hosts lists hosts.cfg and
 		/// saves a picked client's address alone, on Create and on Replace.
 		/// </summary>
 		[Fact]
@@ -196,7 +196,7 @@ namespace tests
 		}
 
 		/// <summary>
-		/// T4, T6, T10: Edit Users opens the user wizard; Configuration refuses a non-integer
+		/// Edit Users opens the user wizard; Configuration refuses a non-integer
 		/// threshold, then writes setup.cfg; About closes on OK.
 		/// </summary>
 		[Fact]

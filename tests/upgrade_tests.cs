@@ -7,7 +7,7 @@ using almelix11upgrade;
 namespace tests
 {
 	/// <summary>
-	/// G1: the upgrader run from a program folder of its own.
+	/// The upgrader run from a program folder of its own.
 	/// </summary>
 	public class upgrade_tests : IDisposable
 	{
